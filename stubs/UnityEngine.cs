@@ -185,7 +185,7 @@ namespace UnityEngine {
 	// Unity's player loop: scenes built by Builder, one Frame per 1/60 s of scaled time.
 	public static class Engine {
 		internal const BindingFlags Todo = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		public static List<GameObject> Objects = new List<GameObject> ();
+		internal static List<GameObject> Objects = new List<GameObject> ();
 		public static Action<string> Builder;
 		public static string Scene;
 		public static bool Quit;
