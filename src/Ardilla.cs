@@ -34,6 +34,7 @@ public class Ardilla : MonoBehaviour {
 	/// squirrel takes it instead.
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D colision){
+		if (!colision.gameObject.GetComponent<Vikingo_Move> ()) return;
 		if (colision.gameObject.GetComponent<BoxCollider2D> ().enabled) {
 			anim = colision.gameObject.GetComponent<Animator>();
 			Debug.Log ("esta en en collider principal");
@@ -44,8 +45,6 @@ public class Ardilla : MonoBehaviour {
 			sonido_enemigo_ardilla [1].SetActive (true);
 			Invoke ("apagar", 0.6f);}
 
-		// Assumes every colliding object has a child named Colisionador_secundario; anything else
-		// throws here.
 		if (colision.gameObject.transform.FindChild ("Colisionador_secundario").GetComponent<BoxCollider2D> ().enabled) {
 				Debug.Log ("esta en en collider secundario");	
 			sonido_enemigo_ardilla [2].SetActive (true);

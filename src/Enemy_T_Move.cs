@@ -40,6 +40,7 @@ public class Enemy_T_Move : MonoBehaviour {
 
 
 	void OnCollisionEnter2D(Collision2D colision){
+		if (!colision.gameObject.GetComponent<Vikingo_Move> ()) return;
 		if (colision.gameObject.GetComponent<BoxCollider2D> ().enabled) {
 			anim = colision.gameObject.GetComponent<Animator>();
 			Debug.Log ("esta en en collider principal");

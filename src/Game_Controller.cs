@@ -35,7 +35,7 @@ public class Game_Controller : MonoBehaviour {
 		}
 		// Game over freezes time and loads the GameOver scene; the flag stops a respawn this
 		// frame.
-		if (Vikingo.vidas == 0) {
+		if (Vikingo.vidas <= 0) {
 			self_vidas [1].SetActive (false);
 				self_vidas [2].SetActive (true);
 				Time.timeScale = 0;

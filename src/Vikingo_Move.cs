@@ -77,8 +77,8 @@ public class Vikingo_Move : MonoBehaviour {
 				transform.FindChild("Colisionador_secundario").GetComponent<BoxCollider2D>().enabled = false;
 				
 		}
-		// Read in Update because key-down is only true for one frame; FixedUpdate then uses it.
-		Tecla = Input.GetKeyDown (KeyCode.W);
+		// Read in Update because key-down is only true for one frame; kept until FixedUpdate uses it.
+		Tecla |= Input.GetKeyDown (KeyCode.W);
 				// Ground check is a 0.02 radius circle at transf against the piso_l layers.
 				if (Physics2D.OverlapCircle (transf.position, 0.02f, piso_l)) {
 			
@@ -101,6 +101,7 @@ public class Vikingo_Move : MonoBehaviour {
 		// Only vertical velocity is replaced, keeping horizontal physics velocity.
 		if (Tecla && piso) {
 			movimiento.y = fuerza_salto;}
+		Tecla = false;
 		rigibody.velocity = movimiento;
 	}
 

@@ -182,7 +182,7 @@ namespace UnityEngine {
 		public static void Quit () { Engine.Quit = true; }
 	}
 
-	// Unity's player loop: scenes built by Builder, one Frame per 1/60 s of scaled time.
+	// Unity's player loop: scenes built by Builder, one Frame per 1/60 s of scaled time, physics every 0.02 s.
 	public static class Engine {
 		internal const BindingFlags Todo = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static List<GameObject> Objects = new List<GameObject> ();
@@ -190,7 +190,7 @@ namespace UnityEngine {
 		public static string Scene;
 		public static bool Quit;
 		internal static string pending;
-		internal static double time;
+		internal static double time, fijo;
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode> (), before = new HashSet<KeyCode> ();
 		internal static List<(MonoBehaviour s, string m, double t)> invokes = new ();
 		static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour> ();
@@ -209,7 +209,7 @@ namespace UnityEngine {
 		public static void Frame (params KeyCode[] held) {
 			keys = new HashSet<KeyCode> (held);
 			foreach (var s in Scripts ()) if (started.Add (s)) Call (s, "Start");
-			if (Time.timeScale > 0) {
+			for (; fijo + 0.02 <= time + Time.deltaTime + 1e-6; fijo += 0.02) {
 				All ("FixedUpdate");
 				Physics ();
 			}
@@ -240,7 +240,7 @@ namespace UnityEngine {
 
 		// Bodies fall and land on colliders without a body; touching pairs get the collision messages.
 		static void Physics () {
-			float dt = Time.deltaTime;
+			float dt = 0.02f;
 			var cols = Colliders ();
 			foreach (var rb in Live ().SelectMany (g => g.comps).OfType<Rigidbody2D> ()) {
 				rb.velocity.y -= 9.81f * dt;

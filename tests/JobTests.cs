@@ -74,6 +74,13 @@ public class JobTests {
 		float vy = cuerpo.velocity.y;
 		Play (2, W);
 		Assert.True (cuerpo.velocity.y < vy);
+		// A press jumps at any point of the 0.02 s physics step.
+		for (int i = 0; i < 6; i++) {
+			Play (121);
+			Play (1, W);
+			Play (5);
+			Assert.True (cuerpo.velocity.y > 0);
+		}
 	}
 
 	[Fact]
