@@ -5,9 +5,9 @@ public class Interscript_Objets_Translate_Controller : MonoBehaviour {
 	/// Returns null and logs when no object has that name; callers must check.
 	/// </summary>
 	public static T Obtener_Componente<T>(string nombre_GameObject) where T : Component {
-		GameObject variable = GameObject.Find(nombre_GameObject);
-		if (variable != null) {
-						return variable.GetComponent<T> ();
+		GameObject objeto = GameObject.Find(nombre_GameObject);
+		if (objeto != null) {
+						return objeto.GetComponent<T> ();
 				} else {
 						Debug.Log ("error, no se ha encontrado el GameObject con el nombre " + nombre_GameObject);
 						return null;
